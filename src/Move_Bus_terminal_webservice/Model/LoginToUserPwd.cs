@@ -1,0 +1,9 @@
+using System.Web;
+
+namespace MoveBus.Model
+{
+    public class LoginToUserPwd
+    {
+        public int UserID { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace MoveBus.Model
+{
+    public class Pression
+    {
+        public string value { get; set; }
+    }
+}
