@@ -56,3 +56,59 @@ CREATE TABLE vehicle (
 
 CREATE VIEW KD_GetTeamNoInfo AS
     SELECT DISTINCT TeamNo, client AS companyid FROM vehicle WHERE TeamNo IS NOT NULL;
+
+-- J4 login (JSONP: the column is written as named)
+CREATE FUNCTION proc_UserPwdToLogin("loginName" text, "loginPwd" text) RETURNS TABLE ("UserID" int) LANGUAGE sql STABLE AS $$
+    SELECT u.userID FROM UserInfo u WHERE u.loginName = "loginName" AND u.loginPassword = "loginPwd"
+$$;
+
+-- J5 permissions
+CREATE TABLE UserPression (
+    userID int NOT NULL,
+    value varchar(50) NOT NULL
+);
+
+CREATE FUNCTION KD_Procdure_GetPression("UserId" int) RETURNS TABLE (value varchar) LANGUAGE sql STABLE AS $$
+    SELECT p.value FROM UserPression p WHERE p.userID = "UserId" ORDER BY p.value
+$$;
+
+-- J6 user log
+CREATE TABLE UserLog (
+    userID int NOT NULL,
+    loginName varchar(50),
+    host1 varchar(50),
+    host2 varchar(50),
+    source int NOT NULL DEFAULT 0,
+    version varchar(20),
+    time timestamp NOT NULL,
+    eventts varchar(50),
+    description varchar(500)
+);
+
+CREATE FUNCTION KD_GetUserLogCount("userID" int, "beginTime" timestamp, "endTime" timestamp) RETURNS int LANGUAGE sql STABLE AS $$
+    SELECT count(*)::int FROM UserLog l
+    WHERE ("userID" <= 0 OR l.userID = "userID") AND l.time >= "beginTime" AND l.time < "endTime"
+$$;
+
+CREATE FUNCTION KD_GetUserLog("userID" int, "beginTime" timestamp, "endTime" timestamp, "pageIndex" int, "pageSize" int)
+RETURNS SETOF UserLog LANGUAGE sql STABLE AS $$
+    SELECT l.* FROM UserLog l
+    WHERE ("userID" <= 0 OR l.userID = "userID") AND l.time >= "beginTime" AND l.time < "endTime"
+    ORDER BY l.time DESC
+    OFFSET ("pageIndex" - 1) * "pageSize" LIMIT "pageSize"
+$$;
+
+-- J7, J8 track playback log
+CREATE TABLE HisQueryLog (
+    id int PRIMARY KEY,
+    cph varchar(20),
+    username varchar(50),
+    time timestamp NOT NULL,
+    starttime timestamp,
+    endtime timestamp,
+    type int,
+    userid int
+);
+
+CREATE VIEW KD_Get_HisQueryLogRecordInfo AS
+    SELECT h.userid, h.username AS Name, h.type AS Type, h.cph, h.time, h.starttime, h.endtime FROM HisQueryLog h;

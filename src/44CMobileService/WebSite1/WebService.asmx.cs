@@ -529,9 +529,7 @@ namespace MoveBus
             }
           
 
-            List<KD_Get_HisQueryLogRecordInfo> result = JsonConvert.DeserializeObject<List<KD_Get_HisQueryLogRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(oDbHelper.GetSqlStringCommond(sel))));
-
-            return fastJSON.JSON.Instance.ToJSON(result);
+            return Convert.ToString(oDbHelper.ExecuteScalar(sel));
         }
 
         [WebMethod(Description = @"</br> 周报统计</br> 参数:</br> UserID:用户ID</br> pageIndex:第几页</br> pageSize:每页显示行数</br> BeginTime:开始时间</br> EndTime:截止时间</br> Type:1，客运车辆，2，出租车辆，3危险品车辆，0，所有车辆</br>")]
