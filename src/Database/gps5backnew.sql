@@ -50,6 +50,11 @@ CREATE TABLE vehicle (
     Deviceid varchar(30),
     IpAddress varchar(20),
     owner varchar(50),                         -- driver
+    divers varchar(100),
+    Dname varchar(50),
+    Dphone varchar(20),
+    simNo varchar(20),
+    cameraTotal int NOT NULL DEFAULT 0,
     plat int NOT NULL DEFAULT 0,
     LogOut int NOT NULL DEFAULT 0
 );
@@ -112,3 +117,129 @@ CREATE TABLE HisQueryLog (
 
 CREATE VIEW KD_Get_HisQueryLogRecordInfo AS
     SELECT h.userid, h.username AS Name, h.type AS Type, h.cph, h.time, h.starttime, h.endtime FROM HisQueryLog h;
+
+-- J9 vehicles of the user's companies
+CREATE FUNCTION KD_Procdure_GetvehicleInfo("UserId" int)
+RETURNS TABLE (VehId int, Cph varchar, IpAddress varchar, platecolor varchar, LineId varchar, TeamNo varchar,
+               client int, khqc varchar, CompanyLong varchar, userid text, plat int, divers varchar, Deviceid varchar,
+               cameraTotal int) LANGUAGE sql STABLE AS $$
+    SELECT v.VehId, v.Cph, v.IpAddress, v.platecolor, v.LineId, v.TeamNo, v.client, c.khqc, c.CompanyLong, "UserId"::text, v.plat,
+           v.divers, v.Deviceid, v.cameraTotal
+    FROM vehicle v JOIN Client c ON c.id = v.client
+    WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserId"))
+$$;
+
+CREATE FUNCTION KD_GetCarCountToUserID("UserID" int) RETURNS int LANGUAGE sql STABLE AS $$
+    SELECT count(*)::int FROM vehicle v WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserID"))
+$$;
+
+-- J15 driver of a plate
+CREATE FUNCTION KD_Procdure_Driver("cph" text, "userID" int) RETURNS TABLE (owner varchar, "Cph" varchar) LANGUAGE sql STABLE AS $$
+    SELECT v.owner, v.Cph FROM vehicle v
+    WHERE v.Cph = KD_Procdure_Driver.cph AND v.client IN (SELECT companyid FROM KD_UserCompanies("userID"))
+$$;
+
+-- the latest position of each vehicle
+CREATE TABLE tpvehdata (
+    VehId int PRIMARY KEY REFERENCES vehicle (VehId),
+    Time timestamp NOT NULL,                   -- GPS time
+    Longitude numeric(10, 6) NOT NULL DEFAULT 0,
+    Latitude numeric(10, 6) NOT NULL DEFAULT 0,
+    Velocity int NOT NULL DEFAULT 0,
+    Angle int NOT NULL DEFAULT 0,
+    Locate boolean NOT NULL DEFAULT true,
+    Alarm int NOT NULL DEFAULT 0,
+    signal int,
+    satelliteLen int,
+    sysTime timestamp NOT NULL DEFAULT localtimestamp,
+    limited int NOT NULL DEFAULT 0,
+    lastlocatetime timestamp NOT NULL DEFAULT localtimestamp
+);
+
+-- J11 vehicles with their latest position
+CREATE FUNCTION KD_Procdure_GetTpVehDataRecordInfo_New("Cph" text, "UserId" int)
+RETURNS TABLE (companyid int, khqc varchar, TeamNo varchar, OwnNo varchar, cph varchar, platecolor varchar, Deviceid varchar,
+               "Time" timestamp, Longitude numeric, Latitude numeric, Velocity int, Locate boolean, Alarm int, signal int,
+               satelliteLen int, Angle int, VehId int, userid text, cameraTotal int, simNo varchar, Dname varchar, Dphone varchar)
+LANGUAGE sql STABLE AS $$
+    SELECT v.client, c.khqc, v.TeamNo, v.OwnNo, v.Cph, v.platecolor, v.Deviceid, d.Time, d.Longitude, d.Latitude,
+           d.Velocity, d.Locate, d.Alarm, d.signal, d.satelliteLen, d.Angle, v.VehId, "UserId"::text, v.cameraTotal, v.simNo, v.Dname, v.Dphone
+    FROM vehicle v JOIN Client c ON c.id = v.client JOIN tpvehdata d ON d.VehId = v.VehId
+    WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("Cph" IS NULL OR "Cph" = '' OR v.Cph = "Cph")
+$$;
+
+-- J12 (JSONP: the columns are written as named)
+CREATE FUNCTION KD_VehicleTpVehDataToUserIDCph("UserID" int, "cph" text)
+RETURNS TABLE ("VehId" int, "Time" timestamp, "Longitude" numeric, "Latitude" numeric, "Velocity" int, "Angle" int,
+               "sysTime" timestamp, "limited" int, "lastlocatetime" timestamp, "Deviceid" varchar, "IpAddress" varchar,
+               "Cph" varchar, "TeamNo" varchar, "lineid" varchar, "platecolor" varchar, "vehtype" varchar, "clientID" int)
+LANGUAGE sql STABLE AS $$
+    SELECT d.VehId, d.Time, d.Longitude, d.Latitude, d.Velocity, d.Angle, d.sysTime, d.limited, d.lastlocatetime,
+           v.Deviceid, v.IpAddress, v.Cph, v.TeamNo, v.LineId, v.platecolor, v.vehtype, v.client
+    FROM vehicle v JOIN tpvehdata d ON d.VehId = v.VehId
+    WHERE v.Cph = KD_VehicleTpVehDataToUserIDCph.cph AND v.client IN (SELECT companyid FROM KD_UserCompanies("UserID"))
+$$;
+
+-- J16 the history track
+CREATE TABLE dyndata (
+    VehId int NOT NULL REFERENCES vehicle (VehId),
+    Time timestamp NOT NULL,
+    Longitude numeric(10, 6) NOT NULL DEFAULT 0,
+    Latitude numeric(10, 6) NOT NULL DEFAULT 0,
+    Velocity int NOT NULL DEFAULT 0,
+    Angle int NOT NULL DEFAULT 0,
+    Locate boolean NOT NULL DEFAULT true,
+    PRIMARY KEY (VehId, Time)
+);
+
+CREATE VIEW KD_DynDataRecord AS
+    SELECT v.client AS companyid, c.khqc, v.TeamNo, v.OwnNo, v.Cph, v.platecolor, d.VehId, d.Time,
+           d.Longitude, d.Latitude, d.Velocity, d.Angle, d.Locate
+    FROM dyndata d JOIN vehicle v ON v.VehId = d.VehId JOIN Client c ON c.id = v.client;
+
+CREATE FUNCTION KD_Procdure_GetDynDataRecordInfoCount("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
+                                                      "EndTime" timestamp, "UserId" int) RETURNS int LANGUAGE sql STABLE AS $$
+    SELECT count(*)::int FROM KD_DynDataRecord r
+    WHERE r.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR r.companyid = "CompanyId")
+      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR r.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR r.Cph = "Cph")
+      AND r.Time >= "BeginTime" AND r.Time < "EndTime"
+$$;
+
+CREATE FUNCTION KD_Procdure_GetDynDataRecordInfo("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
+                                                 "EndTime" timestamp, "UserId" int, "pageIndex" int, "pageSize" int)
+RETURNS TABLE (companyid int, khqc varchar, teamno varchar, ownno varchar, cph varchar, platecolor varchar, vehid int,
+               "Time" timestamp, longitude numeric, latitude numeric, velocity int, angle int, locate boolean, userid text)
+LANGUAGE sql STABLE AS $$
+    SELECT r.*, "UserId"::text FROM KD_DynDataRecord r
+    WHERE r.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR r.companyid = "CompanyId")
+      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR r.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR r.Cph = "Cph")
+      AND r.Time >= "BeginTime" AND r.Time < "EndTime"
+    ORDER BY r.Time, r.VehId
+    OFFSET ("pageIndex" - 1) * "pageSize" LIMIT "pageSize"
+$$;
+
+-- J17, J18 terminal settings
+CREATE TABLE TpVehSet (
+    IpAddress varchar(20) PRIMARY KEY,
+    VehId int REFERENCES vehicle (VehId),
+    Decph varchar(20),
+    pl1 int NOT NULL DEFAULT 0,
+    pl2 int NOT NULL DEFAULT 0,
+    jx1 int NOT NULL DEFAULT 0,
+    jx2 int NOT NULL DEFAULT 0,
+    yx1 int NOT NULL DEFAULT 0,
+    yx2 int NOT NULL DEFAULT 0,
+    xs1 int NOT NULL DEFAULT 0,
+    xs2 int NOT NULL DEFAULT 0,
+    NightLimite_per int,
+    Default_InterVal int
+);
+
+CREATE VIEW KD_GetTpVehSet AS
+    SELECT s.IpAddress, v.client AS companyid, c.khqc, v.TeamNo, v.OwnNo, v.Cph, v.platecolor, v.Deviceid, s.Decph,
+           s.pl1, s.pl2, s.jx1, s.jx2, s.yx1, s.yx2, s.xs1, s.xs2, s.NightLimite_per, s.Default_InterVal
+    FROM TpVehSet s JOIN vehicle v ON v.VehId = s.VehId JOIN Client c ON c.id = v.client;
+
+CREATE FUNCTION KD_Procdure_TpVehSet("UserId" int) RETURNS SETOF KD_GetTpVehSet LANGUAGE sql STABLE AS $$
+    SELECT * FROM KD_GetTpVehSet s WHERE s.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId"))
+$$;
