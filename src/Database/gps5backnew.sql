@@ -243,3 +243,115 @@ CREATE VIEW KD_GetTpVehSet AS
 CREATE FUNCTION KD_Procdure_TpVehSet("UserId" int) RETURNS SETOF KD_GetTpVehSet LANGUAGE sql STABLE AS $$
     SELECT * FROM KD_GetTpVehSet s WHERE s.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId"))
 $$;
+
+-- Alarms (J19-J28)
+CREATE TABLE AlarmReportTable (
+    VehId int NOT NULL REFERENCES vehicle (VehId),
+    Time timestamp NOT NULL,                   -- GPS time
+    Note varchar(50),                          -- alarm type
+    Velocity int,
+    Longitude numeric(10, 6),
+    Latitude numeric(10, 6),
+    limited int,
+    alarmhdtype varchar(50),                   -- check
+    alarmhdremark varchar(200),
+    DisposeAlarmName varchar(50),              -- dispatch
+    DisposeAlarmTime timestamp,
+    alarmcl varchar(50),
+    alarmclmsg varchar(200),
+    alarmclstatus varchar(50),
+    PRIMARY KEY (VehId, Time)
+);
+
+CREATE VIEW KD_AlarmRecord AS
+    SELECT v.client AS companyid, c.khqc, v.TeamNo, v.OwnNo, v.Cph, v.platecolor, a.VehId, a.Time, a.Note, a.Velocity,
+           a.Longitude, a.Latitude, a.limited, a.DisposeAlarmName, a.DisposeAlarmTime, a.alarmhdtype, a.alarmhdremark,
+           a.alarmcl, a.alarmclmsg, a.alarmclstatus, NULL::text AS userid
+    FROM AlarmReportTable a JOIN vehicle v ON v.VehId = a.VehId JOIN Client c ON c.id = v.client;
+
+-- dispatch messages
+CREATE TABLE msgnote (
+    VehId int NOT NULL REFERENCES vehicle (VehId),
+    Time timestamp NOT NULL,
+    sendmessagename varchar(50),
+    note varchar(500),
+    msgtype varchar(20),
+    io int NOT NULL DEFAULT 0
+);
+
+-- J19 one row a company
+CREATE FUNCTION KD_Procdure_GetTonJiInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
+RETURNS TABLE (companyid int, CompanyName varchar, VCount int, Alarm int, AlarmResult int, SMS int, OnLineV int, LocateV int,
+               userid text, StopV int, NoData int) LANGUAGE sql STABLE AS $$
+    SELECT c.id, c.khqc, veh.n, al.n, al.disposed, sms.n, pos.online, pos.located, "UserId"::text, pos.stopped, veh.n - pos.n
+    FROM Client c
+    CROSS JOIN LATERAL (SELECT count(*)::int AS n FROM vehicle v WHERE v.client = c.id) veh
+    CROSS JOIN LATERAL (SELECT count(*)::int AS n, count(a.DisposeAlarmTime)::int AS disposed FROM KD_AlarmRecord a
+                        WHERE a.companyid = c.id AND a.Time >= "StarTime" AND a.Time < "EndTime") al
+    CROSS JOIN LATERAL (SELECT count(*)::int AS n FROM msgnote m JOIN vehicle v ON v.VehId = m.VehId
+                        WHERE v.client = c.id AND m.Time >= "StarTime" AND m.Time < "EndTime") sms
+    CROSS JOIN LATERAL (SELECT count(*)::int AS n, count(*) FILTER (WHERE w.inside)::int AS online,
+                               count(*) FILTER (WHERE w.inside AND w.Locate)::int AS located,
+                               count(*) FILTER (WHERE w.inside AND w.Velocity = 0)::int AS stopped
+                        FROM (SELECT d.Time >= "StarTime" AND d.Time < "EndTime" AS inside, d.Locate, d.Velocity
+                              FROM tpvehdata d JOIN vehicle v ON v.VehId = d.VehId WHERE v.client = c.id) w) pos
+    WHERE c.id IN (SELECT companyid FROM KD_UserCompanies("UserId"))
+$$;
+
+-- J20 the alarm figures of the same rows
+CREATE FUNCTION KD_Procdure_GetTonJiAlarmInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
+RETURNS TABLE (companyid int, CompanyName varchar, VCount int, Alarm int, AlarmResult int, userid text) LANGUAGE sql STABLE AS $$
+    SELECT t.companyid, t.CompanyName, t.VCount, t.Alarm, t.AlarmResult, t.userid FROM KD_Procdure_GetTonJiInfo("StarTime", "EndTime", "UserId") t
+$$;
+
+CREATE FUNCTION KD_Procdure_GetTonJiAlarmInfo_Admin("StarTime" timestamp, "EndTime" timestamp)
+RETURNS TABLE (companyid int, CompanyName varchar, VCount int, Alarm int, AlarmResult int, userid text) LANGUAGE sql STABLE AS $$
+    SELECT * FROM KD_Procdure_GetTonJiAlarmInfo("StarTime", "EndTime", 0)
+$$;
+
+-- J21 vehicles per company and team
+CREATE FUNCTION KD_Procdure_GetTonJiTeamNoInfo("UserId" int)
+RETURNS TABLE (userid text, companyid int, teamno varchar, Num int) LANGUAGE sql STABLE AS $$
+    SELECT "UserId"::text, v.client, v.TeamNo, count(*)::int FROM vehicle v
+    WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserId"))
+    GROUP BY v.client, v.TeamNo
+$$;
+
+-- J22 alarms per company and alarm type
+CREATE FUNCTION KD_Procdure_GetTonJiAlarmTypeInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
+RETURNS TABLE (userid text, companyid int, note varchar, Num int) LANGUAGE sql STABLE AS $$
+    SELECT "UserId"::text, a.companyid, a.Note, count(*)::int FROM KD_AlarmRecord a
+    WHERE a.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND a.Time >= "StarTime" AND a.Time < "EndTime"
+    GROUP BY a.companyid, a.Note
+$$;
+
+-- J23 the alarms themselves
+CREATE FUNCTION KD_Procdure_GetTonJiDetailAlarmInfo_New("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
+RETURNS TABLE (userid text, companyid int, CompanyName varchar, TeamNo varchar, Cph varchar, platecolor varchar, "Time" timestamp,
+               Note varchar, Longitude numeric, Latitude numeric, Velocity int, limited int, DisposeAlarmTime timestamp)
+LANGUAGE sql STABLE AS $$
+    SELECT "UserId"::text, a.companyid, a.khqc, a.TeamNo, a.Cph, a.platecolor, a.Time, a.Note, a.Longitude, a.Latitude,
+           a.Velocity, a.limited, a.DisposeAlarmTime
+    FROM KD_AlarmRecord a
+    WHERE a.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND a.Time >= "StarTime" AND a.Time < "EndTime"
+    ORDER BY a.Time
+$$;
+
+CREATE FUNCTION KD_Procdure_GetTonJiDetailAlarmInfo_Admin("StarTime" timestamp, "EndTime" timestamp)
+RETURNS TABLE (userid text, companyid int, CompanyName varchar, TeamNo varchar, Cph varchar, platecolor varchar, "Time" timestamp,
+               Note varchar, Longitude numeric, Latitude numeric, Velocity int, limited int, DisposeAlarmTime timestamp)
+LANGUAGE sql STABLE AS $$
+    SELECT * FROM KD_Procdure_GetTonJiDetailAlarmInfo_New("StarTime", "EndTime", 0)
+$$;
+
+-- J24 one row a vehicle
+CREATE FUNCTION KD_Procdure_GetTonJiDetailInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
+RETURNS TABLE (userid text, companyid int, CompanyName varchar, TeamNo varchar, Cph varchar, platecolor varchar, Deviceid varchar,
+               IpAddress varchar, lineName varchar, LogOut int, Locate boolean, VehId int, ExistsData int, sysTime timestamp)
+LANGUAGE sql STABLE AS $$
+    SELECT "UserId"::text, v.client, c.khqc, v.TeamNo, v.Cph, v.platecolor, v.Deviceid, v.IpAddress, v.LineId, v.LogOut, d.Locate,
+           v.VehId, CASE WHEN d.Time >= "StarTime" AND d.Time < "EndTime" THEN 1 ELSE 0 END, d.sysTime
+    FROM vehicle v JOIN Client c ON c.id = v.client LEFT JOIN tpvehdata d ON d.VehId = v.VehId
+    WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserId"))
+    ORDER BY v.VehId
+$$;
