@@ -355,3 +355,115 @@ LANGUAGE sql STABLE AS $$
     WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserId"))
     ORDER BY v.VehId
 $$;
+
+-- J25, J26 alarm records (rows of KD_AlarmRecord with userid = the asked user)
+CREATE FUNCTION KD_Procdure_GetAlarmRecordInfo("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
+                                               "EndTime" timestamp, "UserId" int) RETURNS SETOF KD_AlarmRecord LANGUAGE sql STABLE AS $$
+    SELECT a.companyid, a.khqc, a.TeamNo, a.OwnNo, a.Cph, a.platecolor, a.VehId, a.Time, a.Note, a.Velocity, a.Longitude,
+           a.Latitude, a.limited, a.DisposeAlarmName, a.DisposeAlarmTime, a.alarmhdtype, a.alarmhdremark, a.alarmcl,
+           a.alarmclmsg, a.alarmclstatus, "UserId"::text
+    FROM KD_AlarmRecord a
+    WHERE a.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR a.companyid = "CompanyId")
+      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR a.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR a.Cph = "Cph")
+      AND a.Time >= "BeginTime" AND a.Time < "EndTime"
+    ORDER BY a.Time
+$$;
+
+CREATE FUNCTION KD_Procdure_GetAlarmRecordInfoIsNotAlarm("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
+                                                         "EndTime" timestamp, "UserId" int) RETURNS SETOF KD_AlarmRecord LANGUAGE sql STABLE AS $$
+    SELECT * FROM KD_Procdure_GetAlarmRecordInfo("CompanyId", "TeamNo", "Cph", "BeginTime", "EndTime", "UserId") a
+    WHERE a.DisposeAlarmTime IS NULL
+$$;
+
+-- J29 dispatch messages
+CREATE VIEW KD_MsgnoteRecord AS
+    SELECT v.client AS companyid, c.khqc, v.TeamNo, v.OwnNo, v.Cph, v.platecolor, m.Time, m.sendmessagename, m.note, m.msgtype,
+           m.io, v.Deviceid, NULL::text AS userid
+    FROM msgnote m JOIN vehicle v ON v.VehId = m.VehId JOIN Client c ON c.id = v.client;
+
+CREATE FUNCTION KD_Procdure_GetMsgnoteRecordInfo("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
+                                                 "EndTime" timestamp, "UserId" int) RETURNS SETOF KD_MsgnoteRecord LANGUAGE sql STABLE AS $$
+    SELECT m.companyid, m.khqc, m.TeamNo, m.OwnNo, m.Cph, m.platecolor, m.Time, m.sendmessagename, m.note, m.msgtype, m.io,
+           m.Deviceid, "UserId"::text
+    FROM KD_MsgnoteRecord m
+    WHERE m.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR m.companyid = "CompanyId")
+      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR m.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR m.Cph = "Cph")
+      AND m.Time >= "BeginTime" AND m.Time < "EndTime"
+    ORDER BY m.Time
+$$;
+
+-- the same, its company named "companyid" (positional: that name is also a column's)
+CREATE FUNCTION KD_Procdure_GetMsgnoteRecordInfo_New("companyid" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
+                                                     "EndTime" timestamp, "UserId" int) RETURNS SETOF KD_MsgnoteRecord LANGUAGE sql STABLE AS $$
+    SELECT * FROM KD_Procdure_GetMsgnoteRecordInfo($1, $2, $3, $4, $5, $6)
+$$;
+
+-- J30 photos
+CREATE TABLE PhotoTable (
+    VehId int NOT NULL REFERENCES vehicle (VehId),
+    Time timestamp NOT NULL,
+    image bytea,
+    ss int                                     -- camera
+);
+
+CREATE VIEW KD_PhotoRecord AS
+    SELECT v.client AS companyid, c.khqc, v.TeamNo, v.OwnNo, v.Cph, v.platecolor, p.Time, v.IpAddress AS v_ipaddress, p.image, p.ss,
+           NULL::text AS userid
+    FROM PhotoTable p JOIN vehicle v ON v.VehId = p.VehId JOIN Client c ON c.id = v.client;
+
+CREATE FUNCTION KD_Procdure_GetPhotoTableRecordInfo("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
+                                                    "EndTime" timestamp, "UserId" int) RETURNS SETOF KD_PhotoRecord LANGUAGE sql STABLE AS $$
+    SELECT p.companyid, p.khqc, p.TeamNo, p.OwnNo, p.Cph, p.platecolor, p.Time, p.v_ipaddress, p.image, p.ss, "UserId"::text
+    FROM KD_PhotoRecord p
+    WHERE p.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR p.companyid = "CompanyId")
+      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR p.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR p.Cph = "Cph")
+      AND p.Time >= "BeginTime" AND p.Time < "EndTime"
+    ORDER BY p.Time
+$$;
+
+-- J31 patrol checks of the companies
+CREATE TABLE ClientCheck (
+    companyid int NOT NULL REFERENCES Client (id),
+    CheckType int NOT NULL,
+    Time timestamp NOT NULL,
+    CheckName varchar(50),
+    note varchar(200)
+);
+
+CREATE VIEW KD_ClientCheckRecord AS
+    SELECT k.companyid, c.khqc, k.CheckType, k.Time, k.CheckName, k.note, NULL::text AS userid
+    FROM ClientCheck k JOIN Client c ON c.id = k.companyid;
+
+CREATE FUNCTION KD_Procdure_GetClientCheckRecordInfo_Count("CompanyId" int, "CheckType" int, "BeginTime" timestamp,
+                                                           "EndTime" timestamp, "UserId" int) RETURNS int LANGUAGE sql STABLE AS $$
+    SELECT count(*)::int FROM KD_ClientCheckRecord k
+    WHERE k.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR k.companyid = "CompanyId")
+      AND ("CheckType" <= 0 OR k.CheckType = "CheckType") AND k.Time >= "BeginTime" AND k.Time < "EndTime"
+$$;
+
+CREATE FUNCTION KD_Procdure_GetClientCheckRecordInfo_New("CompanyId" int, "CheckType" int, "BeginTime" timestamp, "EndTime" timestamp,
+                                                         "UserId" int, "pageSize" int, "pageIndex" int)
+RETURNS SETOF KD_ClientCheckRecord LANGUAGE sql STABLE AS $$
+    SELECT k.companyid, k.khqc, k.CheckType, k.Time, k.CheckName, k.note, "UserId"::text
+    FROM KD_ClientCheckRecord k
+    WHERE k.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR k.companyid = "CompanyId")
+      AND ("CheckType" <= 0 OR k.CheckType = "CheckType") AND k.Time >= "BeginTime" AND k.Time < "EndTime"
+    ORDER BY k.Time DESC
+    OFFSET ("pageIndex" - 1) * "pageSize" LIMIT "pageSize"
+$$;
+
+-- J32 companies online/offline
+CREATE TABLE CompanyOnOff (
+    companyid int NOT NULL REFERENCES Client (id),
+    Time timestamp NOT NULL,
+    OnOff int NOT NULL                         -- 1 online, 0 offline
+);
+
+CREATE FUNCTION KD_Procdure_GetCompanyOnOffInfoRecordInfo("CompanyId" int, "BeginTime" timestamp, "EndTime" timestamp, "UserId" int)
+RETURNS TABLE (companyid int, khqc varchar, "Time" timestamp, OnOff int, userid text) LANGUAGE sql STABLE AS $$
+    SELECT o.companyid, c.khqc, o.Time, o.OnOff, "UserId"::text
+    FROM CompanyOnOff o JOIN Client c ON c.id = o.companyid
+    WHERE o.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR o.companyid = "CompanyId")
+      AND o.Time >= "BeginTime" AND o.Time < "EndTime"
+    ORDER BY o.Time
+$$;
