@@ -467,3 +467,63 @@ RETURNS TABLE (companyid int, khqc varchar, "Time" timestamp, OnOff int, userid 
       AND o.Time >= "BeginTime" AND o.Time < "EndTime"
     ORDER BY o.Time
 $$;
+
+-- J34-J36 day, week and month reports (one row an employee, type and date; written by the reporting side)
+CREATE TABLE KD_GetDataReportRecordInfo (
+    Emp_Id int NOT NULL,
+    Name varchar(50),
+    Type int NOT NULL,                         -- 1 passenger, 2 taxi, 3 dangerous goods
+    Date timestamp NOT NULL,
+    VehCount int, TYVehCount int, YYVehCount int, OnLineVehCount int, NotOnLineVehCount int, LocateVehCount int,
+    AlarmCount int, CheckAlarmCount int, OnlineLv numeric(6, 2), LocateLv numeric(6, 2), CheckAlarmLv numeric(6, 2)
+);
+
+CREATE TABLE KD_Get_WeekReportRecordInfo (
+    Emp_Id int NOT NULL,
+    Name varchar(50),
+    Type int NOT NULL,
+    Date timestamp NOT NULL,
+    VehCount int, YYVehCount int, OnLineVehCount int, LocateVehCount int, AlarmCount int, CheckAlarmCount int,
+    OnlineLv numeric(6, 2), LocateLv numeric(6, 2), CheckAlarmLv numeric(6, 2)
+);
+
+CREATE TABLE KD_Get_MonthReportRecordInfo (LIKE KD_Get_WeekReportRecordInfo);
+
+-- J37-J40 mileage (one row a vehicle and day)
+CREATE TABLE mileage (
+    VehId int NOT NULL REFERENCES vehicle (VehId),
+    time timestamp NOT NULL,
+    mileage numeric(12, 2) NOT NULL DEFAULT 0
+);
+
+CREATE VIEW KD_GetMileageInfo AS
+    SELECT m.time, v.client AS companyid, c.khqc, v.TeamNo, m.VehId, v.Cph, m.mileage
+    FROM mileage m JOIN vehicle v ON v.VehId = m.VehId JOIN Client c ON c.id = v.client;
+
+-- mileage summed per vehicle (model KDMileage)
+CREATE TYPE KD_MileageRow AS (mileageCount real, UserId int, loginName varchar, vehid int, cph varchar);
+
+CREATE FUNCTION KD_GetMileageCount("companyID" int, "beginTime" timestamp, "endTime" timestamp)
+RETURNS SETOF KD_MileageRow LANGUAGE sql STABLE AS $$
+    SELECT coalesce(sum(m.mileage), 0)::real, 0, NULL::varchar, v.VehId, v.Cph
+    FROM vehicle v LEFT JOIN mileage m ON m.VehId = v.VehId AND m.time >= "beginTime" AND m.time < "endTime"
+    WHERE "companyID" <= 0 OR v.client = "companyID"
+    GROUP BY v.VehId, v.Cph ORDER BY v.VehId
+$$;
+
+CREATE FUNCTION KD_GetVehicleMileageCount("cph" text, "beginTime" timestamp, "endTime" timestamp)
+RETURNS SETOF KD_MileageRow LANGUAGE sql STABLE AS $$
+    SELECT coalesce(sum(m.mileage), 0)::real, 0, NULL::varchar, v.VehId, v.Cph
+    FROM vehicle v LEFT JOIN mileage m ON m.VehId = v.VehId AND m.time >= "beginTime" AND m.time < "endTime"
+    WHERE v.Cph = $1                           -- positional: cph is also a column
+    GROUP BY v.VehId, v.Cph
+$$;
+
+CREATE FUNCTION KD_Proc_GetMieageToUserID("UserID" int, "beginTime" timestamp, "endTime" timestamp)
+RETURNS SETOF KD_MileageRow LANGUAGE sql STABLE AS $$
+    SELECT coalesce(sum(m.mileage), 0)::real, u.userID, u.loginName, v.VehId, v.Cph
+    FROM vehicle v JOIN UserInfo u ON u.userID = "UserID"
+    LEFT JOIN mileage m ON m.VehId = v.VehId AND m.time >= "beginTime" AND m.time < "endTime"
+    WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserID"))
+    GROUP BY v.VehId, v.Cph, u.userID, u.loginName ORDER BY v.VehId
+$$;

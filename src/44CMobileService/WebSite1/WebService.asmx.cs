@@ -692,7 +692,7 @@ namespace MoveBus
             }
             if (UserID > 0)
             {
-                sel += "from KD_Get_WeekReportRecordInfo t";
+                sel += "from KD_Get_MonthReportRecordInfo t";
                 sel += " where Emp_Id='" + UserID + "'" + filter;
             }
             else
@@ -727,7 +727,7 @@ namespace MoveBus
             }
             if (UserID > 0)
             {
-                sel += "from KD_Get_WeekReportRecordInfo t";
+                sel += "from KD_Get_MonthReportRecordInfo t";
                 sel += " where Emp_Id='" + UserID + "'" + filter;
             }
             else
