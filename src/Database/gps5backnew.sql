@@ -527,3 +527,37 @@ RETURNS SETOF KD_MileageRow LANGUAGE sql STABLE AS $$
     WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserID"))
     GROUP BY v.VehId, v.Cph, u.userID, u.loginName ORDER BY v.VehId
 $$;
+
+-- J41-J47 repair orders
+CREATE TABLE Employee (
+    Name varchar(50) PRIMARY KEY,
+    filiale varchar(100)                       -- the employee's company
+);
+
+CREATE TABLE repair (
+    id serial PRIMARY KEY,
+    repairer varchar, type varchar, repairTime timestamp, lineid varchar, ownno varchar, State int, xianxiang varchar,
+    Remarks varchar, Description varchar, linkman varchar, linkpho varchar, callstop varchar, jiedanren varchar,
+    xiuliren varchar, zjtime timestamp, wctime timestamp, yingpancj varchar, SIMcard int, Cuiban int, RWDamage int,
+    Replacement int, photoname varchar, YSIM varchar, NSIM varchar, xinxiRemark varchar, zhongduanleixing varchar,
+    kahao varchar, zhongduanhao varchar, zhichuli int, kaLX varchar, xianluMC varchar, cheliangLX varchar,
+    fzx varchar, gs varchar, fuheMS varchar, guiji varchar, yuyueSJ varchar, daodaSJ varchar, chuliYJ varchar,
+    weixiuMS varchar, zhudianMS varchar, zdAnZhuangTime varchar, wubao varchar, weixiuCishu int, xietiaoren varchar,
+    XTRdianhua varchar, shibaiMS varchar, quxianR varchar, quxianDH varchar, dailidian varchar, yjWeiXiu int,
+    guobao varchar, ZXmark varchar, weixiuID varchar, jdHF varchar, jdHFno int, jiaochaWX varchar, chedan varchar,
+    wanchengSJ varchar, daiqueren timestamp, zcl varchar, paidanSJ varchar, zhuanjiaoSJ varchar, xlrCompany varchar,
+    bxfl varchar, yiweixiuuser varchar, jryjweixiusj varchar, yjwxjg varchar, yjwxbj varchar, yjgzxs varchar,
+    ghbjqd varchar, kgy varchar, fcsj varchar, fhsj varchar, urgency varchar, saleCompleteDate timestamp,
+    photoname2 varchar, photoname3 varchar, repairResult varchar, overXLR varchar, orderno varchar, seNumber varchar,
+    repRes varchar, lastUpdateTime timestamp
+);
+
+-- the steps of an order; id stays the last column (AddRepairInfo's insert draws its repair from lastval() first)
+CREATE TABLE mind (
+    repair int NOT NULL,
+    makeusername varchar(50),
+    mind varchar(500),
+    dotime timestamp,
+    chaozuo varchar(50),
+    id serial PRIMARY KEY
+);
