@@ -13,6 +13,15 @@ namespace MoveBus
 
         protected void Page_Load(object sender, EventArgs e)
         {
+            try
+            {
+                Response.Write(GetData());
+            }
+            catch (HttpException ex)
+            {
+                Response.StatusCode = ex.GetHttpCode();
+            }
+            Response.End();
         }
 
         [System.Web.Services.WebMethod]
