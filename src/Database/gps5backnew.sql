@@ -37,6 +37,15 @@ CREATE VIEW KD_GetClientInfo AS
     SELECT c.id AS companyid, c.khqc, c.CompanyLong, a.userid
     FROM Client c LEFT JOIN UserClientAllot a ON a.companyid = c.id;
 
+-- a record (company, team, plate, time) against the asked user, company, team, plate and window
+CREATE FUNCTION KD_RecordFilter(rec_company int, rec_team varchar, rec_cph varchar, rec_time timestamp, "CompanyId" int,
+                                "TeamNo" text, "Cph" text, "BeginTime" timestamp, "EndTime" timestamp, "UserId" int)
+RETURNS boolean LANGUAGE sql STABLE AS $$
+    SELECT rec_company IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR rec_company = "CompanyId")
+       AND ("TeamNo" IS NULL OR "TeamNo" = '' OR rec_team = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR rec_cph = "Cph")
+       AND rec_time >= "BeginTime" AND rec_time < "EndTime"
+$$;
+
 -- Vehicles
 CREATE TABLE vehicle (
     VehId int PRIMARY KEY,
@@ -200,9 +209,7 @@ CREATE VIEW KD_DynDataRecord AS
 CREATE FUNCTION KD_Procdure_GetDynDataRecordInfoCount("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
                                                       "EndTime" timestamp, "UserId" int) RETURNS int LANGUAGE sql STABLE AS $$
     SELECT count(*)::int FROM KD_DynDataRecord r
-    WHERE r.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR r.companyid = "CompanyId")
-      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR r.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR r.Cph = "Cph")
-      AND r.Time >= "BeginTime" AND r.Time < "EndTime"
+    WHERE KD_RecordFilter(r.companyid, r.TeamNo, r.Cph, r.Time, "CompanyId", "TeamNo", "Cph", "BeginTime", "EndTime", "UserId")
 $$;
 
 CREATE FUNCTION KD_Procdure_GetDynDataRecordInfo("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
@@ -211,9 +218,7 @@ RETURNS TABLE (companyid int, khqc varchar, teamno varchar, ownno varchar, cph v
                "Time" timestamp, longitude numeric, latitude numeric, velocity int, angle int, locate boolean, userid text)
 LANGUAGE sql STABLE AS $$
     SELECT r.*, "UserId"::text FROM KD_DynDataRecord r
-    WHERE r.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR r.companyid = "CompanyId")
-      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR r.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR r.Cph = "Cph")
-      AND r.Time >= "BeginTime" AND r.Time < "EndTime"
+    WHERE KD_RecordFilter(r.companyid, r.TeamNo, r.Cph, r.Time, "CompanyId", "TeamNo", "Cph", "BeginTime", "EndTime", "UserId")
     ORDER BY r.Time, r.VehId
     OFFSET ("pageIndex" - 1) * "pageSize" LIMIT "pageSize"
 $$;
@@ -363,9 +368,7 @@ CREATE FUNCTION KD_Procdure_GetAlarmRecordInfo("CompanyId" int, "TeamNo" text, "
            a.Latitude, a.limited, a.DisposeAlarmName, a.DisposeAlarmTime, a.alarmhdtype, a.alarmhdremark, a.alarmcl,
            a.alarmclmsg, a.alarmclstatus, "UserId"::text
     FROM KD_AlarmRecord a
-    WHERE a.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR a.companyid = "CompanyId")
-      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR a.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR a.Cph = "Cph")
-      AND a.Time >= "BeginTime" AND a.Time < "EndTime"
+    WHERE KD_RecordFilter(a.companyid, a.TeamNo, a.Cph, a.Time, "CompanyId", "TeamNo", "Cph", "BeginTime", "EndTime", "UserId")
     ORDER BY a.Time
 $$;
 
@@ -386,9 +389,7 @@ CREATE FUNCTION KD_Procdure_GetMsgnoteRecordInfo("CompanyId" int, "TeamNo" text,
     SELECT m.companyid, m.khqc, m.TeamNo, m.OwnNo, m.Cph, m.platecolor, m.Time, m.sendmessagename, m.note, m.msgtype, m.io,
            m.Deviceid, "UserId"::text
     FROM KD_MsgnoteRecord m
-    WHERE m.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR m.companyid = "CompanyId")
-      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR m.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR m.Cph = "Cph")
-      AND m.Time >= "BeginTime" AND m.Time < "EndTime"
+    WHERE KD_RecordFilter(m.companyid, m.TeamNo, m.Cph, m.Time, "CompanyId", "TeamNo", "Cph", "BeginTime", "EndTime", "UserId")
     ORDER BY m.Time
 $$;
 
@@ -415,9 +416,7 @@ CREATE FUNCTION KD_Procdure_GetPhotoTableRecordInfo("CompanyId" int, "TeamNo" te
                                                     "EndTime" timestamp, "UserId" int) RETURNS SETOF KD_PhotoRecord LANGUAGE sql STABLE AS $$
     SELECT p.companyid, p.khqc, p.TeamNo, p.OwnNo, p.Cph, p.platecolor, p.Time, p.v_ipaddress, p.image, p.ss, "UserId"::text
     FROM KD_PhotoRecord p
-    WHERE p.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("CompanyId" <= 0 OR p.companyid = "CompanyId")
-      AND ("TeamNo" IS NULL OR "TeamNo" = '' OR p.TeamNo = "TeamNo") AND ("Cph" IS NULL OR "Cph" = '' OR p.Cph = "Cph")
-      AND p.Time >= "BeginTime" AND p.Time < "EndTime"
+    WHERE KD_RecordFilter(p.companyid, p.TeamNo, p.Cph, p.Time, "CompanyId", "TeamNo", "Cph", "BeginTime", "EndTime", "UserId")
     ORDER BY p.Time
 $$;
 
