@@ -47,13 +47,7 @@ namespace MoveBus.Tests
     {
         const string ConnectionString = "Host=127.0.0.1;Port=5432;Database=gps5backnew;Username=movebus;Password=movebus";
 
-        public static void Exec(string sql)
-        {
-            using var conn = new NpgsqlConnection(ConnectionString);
-            conn.Open();
-            using var cmd = new NpgsqlCommand("SET search_path = dbo, public; " + sql, conn);
-            cmd.ExecuteNonQuery();
-        }
+        public static void Exec(string sql) => Scalar(sql);
 
         public static object Scalar(string sql)
         {
