@@ -63,11 +63,7 @@ namespace MoveBus
 
         public DataTable ExecuteDataTable(DbCommand cmd)
         {
-            DbDataAdapter dbDataAdapter = factory.CreateDataAdapter();
-            dbDataAdapter.SelectCommand = cmd;
-            DataTable dataTable = new DataTable();
-            dbDataAdapter.Fill(dataTable);
-            return dataTable;
+            return ExecuteDataSet(cmd).Tables[0];
         }
 
         public DataTable ExecuteDataTable(string sqlQuery)
