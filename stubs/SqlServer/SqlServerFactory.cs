@@ -1,7 +1,8 @@
 // Stand-in for SQL Server, which can't be had here: a DbProviderFactory whose connection and
 // command wrap Npgsql, so that PostgreSQL answers the service's SQL. Before a command runs, its
 // text gets the rewrites below (each for a T-SQL construct that the service's own SQL uses) and
-// string parameters go untyped, so PostgreSQL converts them as SQL Server does.
+// string parameters go untyped, so PostgreSQL converts them as SQL Server does; filled result
+// columns take the spelling of the command's text.
 using System.Data;
 using System.Data.Common;
 using System.Text.RegularExpressions;
@@ -32,6 +33,24 @@ namespace MoveBus.Stubs
 
     public sealed class SqlServerDataAdapter : DbDataAdapter
     {
+        private static readonly Regex Word = new Regex(@"(?<![@\w])[A-Za-z_]\w*");
+
+        protected override int Fill(DataSet dataSet, int startRecord, int maxRecords, string srcTable, IDbCommand command, CommandBehavior behavior)
+        {
+            int rows = base.Fill(dataSet, startRecord, maxRecords, srcTable, command, behavior);
+            // SQL Server names a result column as the query spells it; PostgreSQL folds it to lower case.
+            foreach (DataTable table in dataSet.Tables)
+            {
+                foreach (DataColumn column in table.Columns)
+                {
+                    foreach (Match word in Word.Matches(command.CommandText))
+                    {
+                        if (column.ColumnName == word.Value.ToLowerInvariant()) { column.ColumnName = word.Value; break; }
+                    }
+                }
+            }
+            return rows;
+        }
     }
 
     public sealed class SqlServerConnection : DbConnection

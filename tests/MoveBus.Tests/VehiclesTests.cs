@@ -52,7 +52,7 @@ namespace MoveBus.Tests
         {
             Db.Exec(Positions);
             var rows = System.Text.Json.Nodes.JsonNode.Parse(Call("GetAnyCarTpVeDate", ("cph", "1,3")))["Table"].AsArray();
-            Assert.Equal(new[] { 1, 3 }, rows.Select(r => (int)r["vehid"]).OrderBy(i => i));
+            Assert.Equal(new[] { 1, 3 }, rows.Select(r => (int)r["VehId"]).OrderBy(i => i));
         }
 
         [Fact]
