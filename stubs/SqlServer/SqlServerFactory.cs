@@ -3,6 +3,7 @@
 // text gets the rewrites below (each for a T-SQL construct that the service's own SQL uses) and
 // string parameters go untyped, so PostgreSQL converts them as SQL Server does; filled result
 // columns take the spelling of the command's text.
+using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Text.RegularExpressions;
@@ -39,14 +40,17 @@ namespace MoveBus.Stubs
         {
             int rows = base.Fill(dataSet, startRecord, maxRecords, srcTable, command, behavior);
             // SQL Server names a result column as the query spells it; PostgreSQL folds it to lower case.
+            Dictionary<string, string> spellings = new Dictionary<string, string>();
+            foreach (Match word in Word.Matches(command.CommandText))
+            {
+                if (!spellings.ContainsKey(word.Value.ToLowerInvariant())) spellings.Add(word.Value.ToLowerInvariant(), word.Value);
+            }
             foreach (DataTable table in dataSet.Tables)
             {
                 foreach (DataColumn column in table.Columns)
                 {
-                    foreach (Match word in Word.Matches(command.CommandText))
-                    {
-                        if (column.ColumnName == word.Value.ToLowerInvariant()) { column.ColumnName = word.Value; break; }
-                    }
+                    string spelling;
+                    if (spellings.TryGetValue(column.ColumnName, out spelling)) column.ColumnName = spelling;
                 }
             }
             return rows;
