@@ -9,7 +9,7 @@ namespace MoveBus
 {
     public partial class VehicleTpVehDataToUserIDCph : System.Web.UI.Page
     {
-        private static readonly Regex CallbackPattern = new Regex(@"^[A-Za-z_$][A-Za-z0-9_$]*(\.[A-Za-z_$][A-Za-z0-9_$]*)*$");
+        internal static readonly Regex CallbackPattern = new Regex(@"^[A-Za-z_$][A-Za-z0-9_$]*(\.[A-Za-z_$][A-Za-z0-9_$]*)*$");
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -27,7 +27,7 @@ namespace MoveBus
         [System.Web.Services.WebMethod]
         public string GetData()
         {
-            var callback = Request.QueryString["callback"].ToString();
+            var callback = Request.QueryString["callback"] + "";
             if (!CallbackPattern.IsMatch(callback))
             {
                 throw new HttpException(400, "Invalid callback name.");

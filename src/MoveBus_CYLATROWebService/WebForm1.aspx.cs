@@ -34,7 +34,8 @@ namespace MoveBus
                 foreach (var fil in oldFils)
                 {
                     var str = fil.Substring(Server.MapPath("~/Folder/" + FileName).Length);
-                    var dd = Convert.ToInt32(str.Split('.')[0]);
+                    int dd;
+                    if (!int.TryParse(str.Split('.')[0], out dd)) continue;
                     if (System.IO.File.Exists(fil))
                     {
                         System.IO.File.Delete(fil);

@@ -33,6 +33,14 @@ namespace MoveBus.Tests
             Assert.Matches(@"^http://127\.0\.0\.1:8080/Folder/MoveBusSystem\d+\.apk$", url);
             Assert.Equal(bytes, Http.GetByteArrayAsync(url).Result);
             Assert.Equal("", Call("GetAndroidSystem", ("version", (string)package["version"])));
+            int version = int.Parse((string)package["version"]);
+            var folder = System.IO.Path.Combine(System.AppContext.BaseDirectory, "../../../../../src/MoveBus_CYLATROWebService/Folder/");
+            var newer = new[] { version + 1, version + 2 }.Select(v => folder + "MoveBusSystem" + v + ".apk").ToArray();
+            foreach (var file in newer) System.IO.File.WriteAllText(file, "newer");
+            var updates = JsonNode.Parse(Call("GetAndroidSystem", ("version", version + 1))).AsArray();
+            Assert.Equal((version + 2).ToString(), (string)updates.Single()["version"]);
+            Assert.Equal(3, JsonNode.Parse(Call("GetAndroidSystem", ("version", 0))).AsArray().Count);
+            foreach (var file in newer) System.IO.File.Delete(file);
             Assert.Equal("口令错误!", Upload("wrong", bytes));
             Assert.Equal("请先浏览选择需要上传的文件", Upload("movebus", null));
         }

@@ -9,11 +9,11 @@ namespace MoveBus.Tests
         public UsersTests() { Db.Reset(); }
 
         [Fact]
-        public void EncryptPw_is_undone_by_UnEncryptPw()
+        public void EncryptPw_hides_the_password_and_nobody_may_undo_it_by_UnEncryptPw()
         {
             var secret = Call("EncryptPw", ("PwdStr", "abc123"));
             Assert.NotEqual("abc123", secret);
-            Assert.Equal("abc123", Call("UnEncryptPw", ("PwdStr", secret)));
+            Assert.False(Post("UnEncryptPw", ("PwdStr", secret)).IsSuccessStatusCode);
         }
 
         [Fact]
@@ -34,11 +34,12 @@ namespace MoveBus.Tests
         }
 
         [Fact]
-        public void UserPwdToLogin_answers_jsonp_with_the_user_id_or_an_empty_list()
+        public void UserPwdToLogin_answers_jsonp_with_the_user_id_or_an_empty_list_and_refuses_a_bad_callback()
         {
             string Login(string pwd) => Http.GetStringAsync("WebService.asmx/UserPwdToLogin?userID=zhang&pwd=" + pwd + "&callback=cb").Result;
             Assert.Equal("cb([{\"UserID\":\"5\"}])", Login("pw5"));
             Assert.Equal("cb([])", Login("wrong"));
+            Assert.False(Http.GetAsync("WebService.asmx/UserPwdToLogin?userID=zhang&pwd=pw5&callback=alert(1);cb").Result.IsSuccessStatusCode);
         }
 
         [Fact]

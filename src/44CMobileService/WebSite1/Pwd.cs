@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
@@ -6,12 +7,12 @@ using System.Text;
 namespace Pwd
 {
     /// <summary>
-    /// 密码加密/解密（DES，结果为十六进制字符串）
+    /// 密码加密/解密（DES，结果为十六进制字符串；密钥与向量取自 Web.config 的 PwdKey、PwdIV）
     /// </summary>
     public class Pwd
     {
-        private static readonly byte[] Key = Encoding.ASCII.GetBytes("MoveBus!");
-        private static readonly byte[] IV = Encoding.ASCII.GetBytes("KD_44CMS");
+        private static readonly byte[] Key = Encoding.ASCII.GetBytes(ConfigurationManager.AppSettings["PwdKey"]);
+        private static readonly byte[] IV = Encoding.ASCII.GetBytes(ConfigurationManager.AppSettings["PwdIV"]);
 
         public string EncryptPw(string PwdStr)
         {

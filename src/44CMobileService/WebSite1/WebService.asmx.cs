@@ -299,7 +299,6 @@ namespace MoveBus
            Pwd.Pwd mm = new Pwd.Pwd();
            return mm.EncryptPw(PwdStr);
        }
-       [WebMethod]
        public string UnEncryptPw(string PwdStr)
        {
            Pwd.Pwd mm = new Pwd.Pwd();
@@ -397,6 +396,7 @@ namespace MoveBus
        }
         public string GetJsonByDataset(DataTable dt, string callback)
        {
+           if (!VehicleTpVehDataToUserIDCph.CallbackPattern.IsMatch(callback)) throw new HttpException(400, "Invalid callback name.");
            if (dt.Rows.Count == 0) return callback + "([])";
            StringBuilder jsonString = new StringBuilder();
            jsonString.Append(callback + "(");
@@ -2253,16 +2253,17 @@ namespace MoveBus
             string DowurlList = null;
             foreach (string files1 in files)
             {
-                int VerInt = Convert.ToInt32(files1.Substring(Server.MapPath("~/Folder/" + ANDROID_SYSTEM_NAME).Length).Split('.')[0]);
-                if (VerInt != version)
+                int VerInt;
+                if (!int.TryParse(files1.Substring(Server.MapPath("~/Folder/" + ANDROID_SYSTEM_NAME).Length).Split('.')[0], out VerInt)) continue;
+                if (VerInt > version)
                 {
                     string Dowurl = ANDROID_SYSTEM_NAME_DOWN_URL + ANDROID_SYSTEM_NAME + VerInt + ANDROID_SYSTEM_NAME_SUFFIX;
-                    DowurlList += "[{";
+                    DowurlList += DowurlList == null ? "[{" : ",{";
                     DowurlList += string.Format("\"url\":\"{0}\",\"version\":\"{1}\"", Dowurl, VerInt);
-                    DowurlList += "}]";
+                    DowurlList += "}";
                 }
             }
-            return DowurlList;
+            return DowurlList == null ? null : DowurlList + "]";
         }
 
         /// <summary>
@@ -2308,7 +2309,7 @@ namespace MoveBus
 
 
                 HttpContext.Current.Response.ContentType = "text/html;charset=utf-8";
-                string callback = HttpContext.Current.Request.Params["callback"].ToString();
+                string callback = HttpContext.Current.Request.Params["callback"] + "";
 
                 Context.Response.Write(GetJsonByDataset(oDbHelper.ExecuteDataTable(commond), callback));
                 Context.Response.End();
@@ -2418,7 +2419,7 @@ namespace MoveBus
             }
             else
             {
-                string Androidversionmore = new System.IO.StreamReader(Server.MapPath("apk/Desc.txt"), System.Text.Encoding.Default).ReadToEnd();
+                string Androidversionmore = System.IO.File.ReadAllText(Server.MapPath("apk/Desc.txt"), System.Text.Encoding.Default);
                 string Androidversionurl = System.Configuration.ConfigurationManager.AppSettings["AndroidURL"];
                 result = "{\"desc\":\"" + Androidversionmore + "\",\"url\":\"" + Androidversionurl + "\",\"version\":\"" + Androidversion + "\"}";
 
@@ -2467,7 +2468,7 @@ namespace MoveBus
 
 
                 HttpContext.Current.Response.ContentType = "text/html;charset=utf-8";
-                string callback = HttpContext.Current.Request.Params["callback"].ToString();
+                string callback = HttpContext.Current.Request.Params["callback"] + "";
 
                 Context.Response.Write(GetJsonByDataset(oDbHelper.ExecuteDataTable(commond), callback));
                 Context.Response.End();
