@@ -71,12 +71,12 @@ CREATE TABLE vehicle (
 CREATE VIEW KD_GetTeamNoInfo AS
     SELECT DISTINCT TeamNo, client AS companyid FROM vehicle WHERE TeamNo IS NOT NULL;
 
--- J4 login (JSONP: the column is written as named)
+-- login (JSONP: the column is written as named)
 CREATE FUNCTION proc_UserPwdToLogin("loginName" text, "loginPwd" text) RETURNS TABLE ("UserID" int) LANGUAGE sql STABLE AS $$
     SELECT u.userID FROM UserInfo u WHERE u.loginName = "loginName" AND u.loginPassword = "loginPwd"
 $$;
 
--- J5 permissions
+-- permissions
 CREATE TABLE UserPression (
     userID int NOT NULL,
     value varchar(50) NOT NULL
@@ -86,7 +86,7 @@ CREATE FUNCTION KD_Procdure_GetPression("UserId" int) RETURNS TABLE (value varch
     SELECT p.value FROM UserPression p WHERE p.userID = "UserId" ORDER BY p.value
 $$;
 
--- J6 user log
+-- user log
 CREATE TABLE UserLog (
     userID int NOT NULL,
     loginName varchar(50),
@@ -112,7 +112,7 @@ RETURNS SETOF UserLog LANGUAGE sql STABLE AS $$
     OFFSET ("pageIndex" - 1) * "pageSize" LIMIT "pageSize"
 $$;
 
--- J7, J8 track playback log
+-- track playback log
 CREATE TABLE HisQueryLog (
     id int PRIMARY KEY,
     cph varchar(20),
@@ -127,7 +127,7 @@ CREATE TABLE HisQueryLog (
 CREATE VIEW KD_Get_HisQueryLogRecordInfo AS
     SELECT h.userid, h.username AS Name, h.type AS Type, h.cph, h.time, h.starttime, h.endtime FROM HisQueryLog h;
 
--- J9 vehicles of the user's companies
+-- vehicles of the user's companies
 CREATE FUNCTION KD_Procdure_GetvehicleInfo("UserId" int)
 RETURNS TABLE (VehId int, Cph varchar, IpAddress varchar, platecolor varchar, LineId varchar, TeamNo varchar,
                client int, khqc varchar, CompanyLong varchar, userid text, plat int, divers varchar, Deviceid varchar,
@@ -142,7 +142,7 @@ CREATE FUNCTION KD_GetCarCountToUserID("UserID" int) RETURNS int LANGUAGE sql ST
     SELECT count(*)::int FROM vehicle v WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserID"))
 $$;
 
--- J15 driver of a plate
+-- driver of a plate
 CREATE FUNCTION KD_Procdure_Driver("cph" text, "userID" int) RETURNS TABLE (owner varchar, "Cph" varchar) LANGUAGE sql STABLE AS $$
     SELECT v.owner, v.Cph FROM vehicle v
     WHERE v.Cph = KD_Procdure_Driver.cph AND v.client IN (SELECT companyid FROM KD_UserCompanies("userID"))
@@ -165,7 +165,7 @@ CREATE TABLE tpvehdata (
     lastlocatetime timestamp NOT NULL DEFAULT localtimestamp
 );
 
--- J11 vehicles with their latest position
+-- vehicles with their latest position
 CREATE FUNCTION KD_Procdure_GetTpVehDataRecordInfo_New("Cph" text, "UserId" int)
 RETURNS TABLE (companyid int, khqc varchar, TeamNo varchar, OwnNo varchar, cph varchar, platecolor varchar, Deviceid varchar,
                "Time" timestamp, Longitude numeric, Latitude numeric, Velocity int, Locate boolean, Alarm int, signal int,
@@ -177,7 +177,7 @@ LANGUAGE sql STABLE AS $$
     WHERE v.client IN (SELECT companyid FROM KD_UserCompanies("UserId")) AND ("Cph" IS NULL OR "Cph" = '' OR v.Cph = "Cph")
 $$;
 
--- J12 (JSONP: the columns are written as named)
+-- the latest position of a plate of the user's companies (JSONP: the columns are written as named)
 CREATE FUNCTION KD_VehicleTpVehDataToUserIDCph("UserID" int, "cph" text)
 RETURNS TABLE ("VehId" int, "Time" timestamp, "Longitude" numeric, "Latitude" numeric, "Velocity" int, "Angle" int,
                "sysTime" timestamp, "limited" int, "lastlocatetime" timestamp, "Deviceid" varchar, "IpAddress" varchar,
@@ -189,7 +189,7 @@ LANGUAGE sql STABLE AS $$
     WHERE v.Cph = KD_VehicleTpVehDataToUserIDCph.cph AND v.client IN (SELECT companyid FROM KD_UserCompanies("UserID"))
 $$;
 
--- J16 the history track
+-- the history track
 CREATE TABLE dyndata (
     VehId int NOT NULL REFERENCES vehicle (VehId),
     Time timestamp NOT NULL,
@@ -223,7 +223,7 @@ LANGUAGE sql STABLE AS $$
     OFFSET ("pageIndex" - 1) * "pageSize" LIMIT "pageSize"
 $$;
 
--- J17, J18 terminal settings
+-- terminal settings
 CREATE TABLE TpVehSet (
     IpAddress varchar(20) PRIMARY KEY,
     VehId int REFERENCES vehicle (VehId),
@@ -249,7 +249,7 @@ CREATE FUNCTION KD_Procdure_TpVehSet("UserId" int) RETURNS SETOF KD_GetTpVehSet 
     SELECT * FROM KD_GetTpVehSet s WHERE s.companyid IN (SELECT companyid FROM KD_UserCompanies("UserId"))
 $$;
 
--- Alarms (J19-J28)
+-- Alarms
 CREATE TABLE AlarmReportTable (
     VehId int NOT NULL REFERENCES vehicle (VehId),
     Time timestamp NOT NULL,                   -- GPS time
@@ -284,7 +284,7 @@ CREATE TABLE msgnote (
     io int NOT NULL DEFAULT 0
 );
 
--- J19 one row a company
+-- one row a company
 CREATE FUNCTION KD_Procdure_GetTonJiInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
 RETURNS TABLE (companyid int, CompanyName varchar, VCount int, Alarm int, AlarmResult int, SMS int, OnLineV int, LocateV int,
                userid text, StopV int, NoData int) LANGUAGE sql STABLE AS $$
@@ -303,7 +303,7 @@ RETURNS TABLE (companyid int, CompanyName varchar, VCount int, Alarm int, AlarmR
     WHERE c.id IN (SELECT companyid FROM KD_UserCompanies("UserId"))
 $$;
 
--- J20 the alarm figures of the same rows
+-- the alarm figures of the same rows
 CREATE FUNCTION KD_Procdure_GetTonJiAlarmInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
 RETURNS TABLE (companyid int, CompanyName varchar, VCount int, Alarm int, AlarmResult int, userid text) LANGUAGE sql STABLE AS $$
     SELECT t.companyid, t.CompanyName, t.VCount, t.Alarm, t.AlarmResult, t.userid FROM KD_Procdure_GetTonJiInfo("StarTime", "EndTime", "UserId") t
@@ -314,7 +314,7 @@ RETURNS TABLE (companyid int, CompanyName varchar, VCount int, Alarm int, AlarmR
     SELECT * FROM KD_Procdure_GetTonJiAlarmInfo("StarTime", "EndTime", 0)
 $$;
 
--- J21 vehicles per company and team
+-- vehicles per company and team
 CREATE FUNCTION KD_Procdure_GetTonJiTeamNoInfo("UserId" int)
 RETURNS TABLE (userid text, companyid int, teamno varchar, Num int) LANGUAGE sql STABLE AS $$
     SELECT "UserId"::text, v.client, v.TeamNo, count(*)::int FROM vehicle v
@@ -322,7 +322,7 @@ RETURNS TABLE (userid text, companyid int, teamno varchar, Num int) LANGUAGE sql
     GROUP BY v.client, v.TeamNo
 $$;
 
--- J22 alarms per company and alarm type
+-- alarms per company and alarm type
 CREATE FUNCTION KD_Procdure_GetTonJiAlarmTypeInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
 RETURNS TABLE (userid text, companyid int, note varchar, Num int) LANGUAGE sql STABLE AS $$
     SELECT "UserId"::text, a.companyid, a.Note, count(*)::int FROM KD_AlarmRecord a
@@ -330,7 +330,7 @@ RETURNS TABLE (userid text, companyid int, note varchar, Num int) LANGUAGE sql S
     GROUP BY a.companyid, a.Note
 $$;
 
--- J23 the alarms themselves
+-- the alarms themselves
 CREATE FUNCTION KD_Procdure_GetTonJiDetailAlarmInfo_New("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
 RETURNS TABLE (userid text, companyid int, CompanyName varchar, TeamNo varchar, Cph varchar, platecolor varchar, "Time" timestamp,
                Note varchar, Longitude numeric, Latitude numeric, Velocity int, limited int, DisposeAlarmTime timestamp)
@@ -349,7 +349,7 @@ LANGUAGE sql STABLE AS $$
     SELECT * FROM KD_Procdure_GetTonJiDetailAlarmInfo_New("StarTime", "EndTime", 0)
 $$;
 
--- J24 one row a vehicle
+-- one row a vehicle
 CREATE FUNCTION KD_Procdure_GetTonJiDetailInfo("StarTime" timestamp, "EndTime" timestamp, "UserId" int)
 RETURNS TABLE (userid text, companyid int, CompanyName varchar, TeamNo varchar, Cph varchar, platecolor varchar, Deviceid varchar,
                IpAddress varchar, lineName varchar, LogOut int, Locate boolean, VehId int, ExistsData int, sysTime timestamp)
@@ -361,7 +361,7 @@ LANGUAGE sql STABLE AS $$
     ORDER BY v.VehId
 $$;
 
--- J25, J26 alarm records (rows of KD_AlarmRecord with userid = the asked user)
+-- alarm records (rows of KD_AlarmRecord with userid = the asked user)
 CREATE FUNCTION KD_Procdure_GetAlarmRecordInfo("CompanyId" int, "TeamNo" text, "Cph" text, "BeginTime" timestamp,
                                                "EndTime" timestamp, "UserId" int) RETURNS SETOF KD_AlarmRecord LANGUAGE sql STABLE AS $$
     SELECT a.companyid, a.khqc, a.TeamNo, a.OwnNo, a.Cph, a.platecolor, a.VehId, a.Time, a.Note, a.Velocity, a.Longitude,
@@ -378,7 +378,7 @@ CREATE FUNCTION KD_Procdure_GetAlarmRecordInfoIsNotAlarm("CompanyId" int, "TeamN
     WHERE a.DisposeAlarmTime IS NULL
 $$;
 
--- J29 dispatch messages
+-- dispatch messages
 CREATE VIEW KD_MsgnoteRecord AS
     SELECT v.client AS companyid, c.khqc, v.TeamNo, v.OwnNo, v.Cph, v.platecolor, m.Time, m.sendmessagename, m.note, m.msgtype,
            m.io, v.Deviceid, NULL::text AS userid
@@ -399,7 +399,7 @@ CREATE FUNCTION KD_Procdure_GetMsgnoteRecordInfo_New("companyid" int, "TeamNo" t
     SELECT * FROM KD_Procdure_GetMsgnoteRecordInfo($1, $2, $3, $4, $5, $6)
 $$;
 
--- J30 photos
+-- photos
 CREATE TABLE PhotoTable (
     VehId int NOT NULL REFERENCES vehicle (VehId),
     Time timestamp NOT NULL,
@@ -420,7 +420,7 @@ CREATE FUNCTION KD_Procdure_GetPhotoTableRecordInfo("CompanyId" int, "TeamNo" te
     ORDER BY p.Time
 $$;
 
--- J31 patrol checks of the companies
+-- patrol checks of the companies
 CREATE TABLE ClientCheck (
     companyid int NOT NULL REFERENCES Client (id),
     CheckType int NOT NULL,
@@ -451,7 +451,7 @@ RETURNS SETOF KD_ClientCheckRecord LANGUAGE sql STABLE AS $$
     OFFSET ("pageIndex" - 1) * "pageSize" LIMIT "pageSize"
 $$;
 
--- J32 companies online/offline
+-- companies online/offline
 CREATE TABLE CompanyOnOff (
     companyid int NOT NULL REFERENCES Client (id),
     Time timestamp NOT NULL,
@@ -467,7 +467,7 @@ RETURNS TABLE (companyid int, khqc varchar, "Time" timestamp, OnOff int, userid 
     ORDER BY o.Time
 $$;
 
--- J34-J36 day, week and month reports (one row an employee, type and date; written by the reporting side)
+-- day, week and month reports (one row an employee, type and date; written by the reporting side)
 CREATE TABLE KD_GetDataReportRecordInfo (
     Emp_Id int NOT NULL,
     Name varchar(50),
@@ -488,7 +488,7 @@ CREATE TABLE KD_Get_WeekReportRecordInfo (
 
 CREATE TABLE KD_Get_MonthReportRecordInfo (LIKE KD_Get_WeekReportRecordInfo);
 
--- J37-J40 mileage (one row a vehicle and day)
+-- mileage (one row a vehicle and day)
 CREATE TABLE mileage (
     VehId int NOT NULL REFERENCES vehicle (VehId),
     time timestamp NOT NULL,
@@ -527,7 +527,7 @@ RETURNS SETOF KD_MileageRow LANGUAGE sql STABLE AS $$
     GROUP BY v.VehId, v.Cph, u.userID, u.loginName ORDER BY v.VehId
 $$;
 
--- J41-J47 repair orders
+-- repair orders
 CREATE TABLE Employee (
     Name varchar(50) PRIMARY KEY,
     filiale varchar(100)                       -- the employee's company
