@@ -45,7 +45,7 @@ namespace MoveBus
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiInfo");
            oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
            result = JsonConvert.DeserializeObject<List<KD_GetTonJiInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
            return fastJSON.JSON.Instance.ToJSON(result);
        }
@@ -68,7 +68,7 @@ namespace MoveBus
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiInfo");
            oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
            List<KD_GetTonJiInfo> result =JsonConvert.DeserializeObject <List<KD_GetTonJiInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
            return result.Count;
        }
@@ -99,7 +99,7 @@ namespace MoveBus
                commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiAlarmInfo");
                oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
                oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
                result = JsonConvert.DeserializeObject<List<KD_GetTonJiInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
            }
            else
@@ -136,7 +136,7 @@ namespace MoveBus
                commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiAlarmInfo");
                oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
                oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
                return JsonConvert.DeserializeObject<List<KD_GetTonJiInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
            }
            else
@@ -165,7 +165,7 @@ namespace MoveBus
 
            DbCommand commond = null;
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiTeamNoInfo");
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
            result = JsonConvert.DeserializeObject<List<KD_GetTonJiTeamNoInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
 
 
@@ -185,7 +185,7 @@ namespace MoveBus
 
            DbCommand commond = null;
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiTeamNoInfo");
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
            return JsonConvert.DeserializeObject<List<KD_GetTonJiTeamNoInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
        }
 
@@ -210,7 +210,7 @@ namespace MoveBus
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiAlarmTypeInfo");
            oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
            result = JsonConvert.DeserializeObject<List<KD_GetTonJiAlarmTypeInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
            return fastJSON.JSON.Instance.ToJSON(result);
        }
@@ -232,7 +232,7 @@ namespace MoveBus
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiAlarmTypeInfo");
            oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
            return JsonConvert.DeserializeObject<List<KD_GetTonJiAlarmTypeInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
        }
         
@@ -251,12 +251,12 @@ namespace MoveBus
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
                commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetAlarmRecordInfo");
-               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
                oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
                oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
                oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
                oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
 
            result = JsonConvert.DeserializeObject<List<KD_GetAlarmRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
@@ -281,12 +281,12 @@ namespace MoveBus
            DbCommand commond = null;
       
                commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetAlarmRecordInfo");
-               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
                oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
                oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
                oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
                oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
        
 
@@ -387,7 +387,7 @@ namespace MoveBus
          
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTpVehDataRecordInfo_New");
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, cph);
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
 
            result = JsonConvert.DeserializeObject<List<KD_GetTpVehDataRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
@@ -463,7 +463,7 @@ namespace MoveBus
            DbCommand commond = null;
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTpVehDataRecordInfo_New");
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, cph);
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
            return JsonConvert.DeserializeObject<List<KD_GetTpVehDataRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
        }
         
@@ -761,13 +761,13 @@ namespace MoveBus
            if (true)
            {
                commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetClientCheckRecordInfo_New");
-               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
-               oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Convert.ToInt32(Type));
+               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
+               oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Type);
                oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
                oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
-               oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, Convert.ToInt32(pageSize));
-               oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, Convert.ToInt32(pageIndex));
+               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
+               oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, pageSize);
+               oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, pageIndex);
 
            }
 
@@ -797,11 +797,11 @@ namespace MoveBus
            if (true)
            {
                commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetClientCheckRecordInfo_Count");
-               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
-               oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Convert.ToInt32(Type));
+               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
+               oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Type);
                oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
                oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
            }
            return (Int32)oDbHelper.ExecuteScalar(commond);
@@ -879,7 +879,7 @@ namespace MoveBus
            oDbHelper.AddInParameter(commond, "CompanyId", DbType.String, companyid);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
            result = JsonConvert.DeserializeObject<List<KD_GetCompanyOnOffInfoRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
           
@@ -902,10 +902,10 @@ namespace MoveBus
            DbCommand commond = null;
          
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetCompanyOnOffInfoRecordInfo");
-           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
            return JsonConvert.DeserializeObject<List<KD_GetCompanyOnOffInfoRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
        }
@@ -926,15 +926,15 @@ namespace MoveBus
            DbCommand commond = null;
          
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetDynDataRecordInfo");
-           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
-           oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, Convert.ToInt32(pageIndex));
-           oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, Convert.ToInt32(pageSize));
+           oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, pageIndex);
+           oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, pageSize);
 
            result = JsonConvert.DeserializeObject<List<KD_GetDynDataRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
           
@@ -957,12 +957,12 @@ namespace MoveBus
            DbCommand commond = null;
 
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetDynDataRecordInfoCount");
-           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
            return (Int32)oDbHelper.ExecuteScalar(commond);
        }
@@ -983,12 +983,12 @@ namespace MoveBus
            DbCommand commond = null;
          
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetMsgnoteRecordInfo");
-           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
 
            result = JsonConvert.DeserializeObject<List<KD_GetMsgnoteRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
@@ -1007,12 +1007,12 @@ namespace MoveBus
            DbCommand commond = null;
 
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetMsgnoteRecordInfo_New");
-           oDbHelper.AddInParameter(commond, "companyid", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "companyid", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
 
            result = JsonConvert.DeserializeObject<List<KD_GetMsgnoteRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
@@ -1031,12 +1031,12 @@ namespace MoveBus
            DbCommand commond = null;
 
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetMsgnoteRecordInfo_New");
-           oDbHelper.AddInParameter(commond, "companyid", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "companyid", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
            return JsonConvert.DeserializeObject<List<KD_GetMsgnoteRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
        }
@@ -1057,12 +1057,12 @@ namespace MoveBus
            DbCommand commond = null;
       
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetPhotoTableRecordInfo");
-           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
 
 
@@ -1087,12 +1087,12 @@ namespace MoveBus
            DbCommand commond = null;
          
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetPhotoTableRecordInfo");
-           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
            oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
            oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
            oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
            oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
 
            return JsonConvert.DeserializeObject<List<KD_GetPhotoTableRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
@@ -1110,7 +1110,7 @@ namespace MoveBus
            DbCommand commond = null;
           
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetvehicleInfo");
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
            result = JsonConvert.DeserializeObject<List<KD_GetvehicleInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.VehId).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
            
@@ -1129,7 +1129,7 @@ namespace MoveBus
            DbCommand commond = null;
        
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetvehicleInfo");
-           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
            return JsonConvert.DeserializeObject<List<KD_GetvehicleInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
        }
@@ -1161,7 +1161,7 @@ namespace MoveBus
                 commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiDetailAlarmInfo_New");
                 oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
                 oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
                 result = JsonConvert.DeserializeObject<List<KD_GetTonJiDetailAlarmInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
             }
             else
@@ -1199,7 +1199,7 @@ namespace MoveBus
                 commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiDetailAlarmInfo_New");
                 oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
                 oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
                 return JsonConvert.DeserializeObject<List<KD_GetTonJiDetailAlarmInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
             }
             else
@@ -1235,7 +1235,7 @@ namespace MoveBus
             commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiDetailInfo");
             oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
             oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
             oDbHelper.ExecuteDataTable(commond);
             result = JsonConvert.DeserializeObject<List<KD_GetTonJiDetailInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
@@ -1261,7 +1261,7 @@ namespace MoveBus
             commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiDetailInfo");
             oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
             oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
             return JsonConvert.DeserializeObject<List<KD_GetTonJiDetailInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).Count;
         }
 
@@ -1321,7 +1321,7 @@ namespace MoveBus
         {
             DbHelper oDbHelper = new DbHelper();
             DbCommand commond = oDbHelper.GetStoredProcedureCommond("KD_GetMileageCount");
-            oDbHelper.AddInParameter(commond, "companyID", DbType.Int32, Convert.ToInt32(companyid));
+            oDbHelper.AddInParameter(commond, "companyID", DbType.Int32, companyid);
             oDbHelper.AddInParameter(commond, "beginTime", DbType.DateTime, Convert.ToDateTime(StarTime));
             oDbHelper.AddInParameter(commond, "endTime", DbType.DateTime, Convert.ToDateTime(EndTime));
             List<KDMileage> result = JsonConvert.DeserializeObject<List<KDMileage>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
@@ -2085,7 +2085,7 @@ namespace MoveBus
 
             DbCommand commond = null;
             commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetPression");
-            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(userid));
+            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, userid);
             List<Pression> result = JsonConvert.DeserializeObject<List<Pression>>
                 (JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
 
@@ -2102,7 +2102,7 @@ namespace MoveBus
             if (userid > 0)
             {
                 commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_TpVehSet");
-                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(userid));
+                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, userid);
                 result = JsonConvert.DeserializeObject<List<KD_GetTpVehSet>>
                    (JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
             }
@@ -2149,7 +2149,7 @@ namespace MoveBus
             if (userid > 0)
             {
                 commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_TpVehSet");
-                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(userid));
+                oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, userid);
                 result = JsonConvert.DeserializeObject<List<KD_GetTpVehSet>>
                    (JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
             }
@@ -2199,12 +2199,12 @@ namespace MoveBus
             DbHelper oDbHelper = new DbHelper();
             DbCommand commond = null;
             commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetAlarmRecordInfoIsNotAlarm");
-            oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+            oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
             oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
             oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
             oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
             oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
             result = JsonConvert.DeserializeObject<List<KD_GetAlarmRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
 
@@ -2227,12 +2227,12 @@ namespace MoveBus
             DbHelper oDbHelper = new DbHelper();
             DbCommand commond = null;
             commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetAlarmRecordInfoIsNotAlarm");
-            oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, Convert.ToInt32(companyid));
+            oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
             oDbHelper.AddInParameter(commond, "TeamNo", DbType.String, TeamNo);
             oDbHelper.AddInParameter(commond, "Cph", DbType.String, Cph);
             oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
             oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, Convert.ToInt32(UserID));
+            oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
        
 
@@ -2301,7 +2301,7 @@ namespace MoveBus
                 DbHelper oDbHelper = new DbHelper();
                 DbCommand commond = null;
                 commond = oDbHelper.GetStoredProcedureCommond("KD_VehicleTpVehDataToUserIDCph");
-                oDbHelper.AddInParameter(commond, "UserID", DbType.Int32, Convert.ToInt32(userID));
+                oDbHelper.AddInParameter(commond, "UserID", DbType.Int32, userID);
                 oDbHelper.AddInParameter(commond, "cph", DbType.String, cph);
 
                 result = JsonConvert.DeserializeObject<List<KD_VehicleTpVehDataToUserIDCph>>
@@ -2326,7 +2326,7 @@ namespace MoveBus
             DbHelper oDbHelper = new DbHelper();
             DbCommand commond = null;
             commond = oDbHelper.GetStoredProcedureCommond("KD_GetCarCountToUserID");
-            oDbHelper.AddInParameter(commond, "UserID", DbType.Int32, Convert.ToInt32(userid));
+            oDbHelper.AddInParameter(commond, "UserID", DbType.Int32, userid);
             int result = (int)oDbHelper.ExecuteScalar(commond);
 
             return fastJSON.JSON.Instance.ToJSON(result);
@@ -2346,7 +2346,7 @@ namespace MoveBus
       
             commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_Driver");
             oDbHelper.AddInParameter(commond, "cph", DbType.String, cph);
-            oDbHelper.AddInParameter(commond, "userID", DbType.Int32, Convert.ToInt32(userID));
+            oDbHelper.AddInParameter(commond, "userID", DbType.Int32, userID);
             result = JsonConvert.DeserializeObject<List<KD_GetDriver>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
             return fastJSON.JSON.Instance.ToJSON(result);
         }
@@ -2364,11 +2364,11 @@ namespace MoveBus
             DbCommand commond = null;
          
             commond = oDbHelper.GetStoredProcedureCommond("KD_GetUserLog");
-            oDbHelper.AddInParameter(commond, "userID", DbType.Int32, Convert.ToInt32(UserID));
+            oDbHelper.AddInParameter(commond, "userID", DbType.Int32, UserID);
             oDbHelper.AddInParameter(commond, "beginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
             oDbHelper.AddInParameter(commond, "endTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-            oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, Convert.ToInt32(pageIndex));
-            oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, Convert.ToInt32(pageSize));
+            oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, pageIndex);
+            oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, pageSize);
             result = JsonConvert.DeserializeObject<List<UserLog>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
             return fastJSON.JSON.Instance.ToJSON(result);
         }
@@ -2387,7 +2387,7 @@ namespace MoveBus
             DbCommand commond = null;
      
             commond = oDbHelper.GetStoredProcedureCommond("KD_GetUserLogCount");
-            oDbHelper.AddInParameter(commond, "userID", DbType.Int32, Convert.ToInt32(UserID));
+            oDbHelper.AddInParameter(commond, "userID", DbType.Int32, UserID);
             oDbHelper.AddInParameter(commond, "beginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
             oDbHelper.AddInParameter(commond, "endTime", DbType.DateTime, Convert.ToDateTime(EndTime));
             return (int)oDbHelper.ExecuteScalar(commond);
@@ -2435,7 +2435,7 @@ namespace MoveBus
             DbHelper oDbHelper = new DbHelper();
             DbCommand commond = null;
             commond = oDbHelper.GetStoredProcedureCommond("KD_Proc_GetMieageToUserID");
-            oDbHelper.AddInParameter(commond, "UserID", DbType.Int32, Convert.ToInt32(userID));
+            oDbHelper.AddInParameter(commond, "UserID", DbType.Int32, userID);
             oDbHelper.AddInParameter(commond, "beginTime", DbType.DateTime, Convert.ToDateTime(beginTime));
             oDbHelper.AddInParameter(commond, "endTime", DbType.DateTime, Convert.ToDateTime(endTime));
             List<KDMileage> result = JsonConvert.DeserializeObject<List<KDMileage>>
