@@ -56,7 +56,6 @@ namespace MoveBus
         {
             var FileName = System.Configuration.ConfigurationManager.AppSettings["AndroidSystemName"];
             var FileSuffix = System.Configuration.ConfigurationManager.AppSettings["AndroidSystemNameSuffix"];
-            var FileDownUrl = System.Configuration.ConfigurationManager.AppSettings["AndroidSystemDownUrl"];
             if (Getuser())
             {
                 Upload(filefolder, FileName, FileSuffix);

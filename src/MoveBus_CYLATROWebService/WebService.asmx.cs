@@ -179,7 +179,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetTonJiTeamNoInfo> result = new List<KD_GetTonJiTeamNoInfo>();
            DbHelper oDbHelper = new DbHelper();
 
 
@@ -276,7 +275,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetAlarmRecordInfo> result = new List<KD_GetAlarmRecordInfo>();
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
       
@@ -458,7 +456,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetTpVehDataRecordInfo> result = new List<KD_GetTpVehDataRecordInfo>();
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
            commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTpVehDataRecordInfo_New");
@@ -754,22 +751,18 @@ namespace MoveBus
                Type = 0;
            }
 
-           List<KD_GetClientCheckRecordInfo> result = new List<KD_GetClientCheckRecordInfo>();
 
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
-           if (true)
-           {
-               commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetClientCheckRecordInfo_New");
-               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
-               oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Type);
-               oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
-               oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
-               oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, pageSize);
-               oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, pageIndex);
+           commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetClientCheckRecordInfo_New");
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
+           oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Type);
+           oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
+           oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
+           oDbHelper.AddInParameter(commond, "pageSize", DbType.Int32, pageSize);
+           oDbHelper.AddInParameter(commond, "pageIndex", DbType.Int32, pageIndex);
 
-           }
 
 
            List<KD_GetClientCheckRecordInfo> users = JsonConvert.DeserializeObject<List<KD_GetClientCheckRecordInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond)));
@@ -790,20 +783,16 @@ namespace MoveBus
            {
                Type = 0;
            }
-           List<KD_GetClientCheckRecordInfo> result = new List<KD_GetClientCheckRecordInfo>();
 
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
-           if (true)
-           {
-               commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetClientCheckRecordInfo_Count");
-               oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
-               oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Type);
-               oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
-               oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
-               oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
+           commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetClientCheckRecordInfo_Count");
+           oDbHelper.AddInParameter(commond, "CompanyId", DbType.Int32, companyid);
+           oDbHelper.AddInParameter(commond, "CheckType", DbType.Int32, Type);
+           oDbHelper.AddInParameter(commond, "BeginTime", DbType.DateTime, Convert.ToDateTime(BeginTime));
+           oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
+           oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
-           }
            return (Int32)oDbHelper.ExecuteScalar(commond);
        }
 
@@ -897,7 +886,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetCompanyOnOffInfoRecordInfo> result = new List<KD_GetCompanyOnOffInfoRecordInfo>();
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
          
@@ -952,7 +940,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetDynDataRecordInfo> result = new List<KD_GetDynDataRecordInfo>();
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
 
@@ -1026,7 +1013,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetMsgnoteRecordInfo> result = new List<KD_GetMsgnoteRecordInfo>();
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
 
@@ -1082,7 +1068,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetPhotoTableRecordInfo> result = new List<KD_GetPhotoTableRecordInfo>();
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
          
@@ -1124,7 +1109,6 @@ namespace MoveBus
            {
                UserID = 0;
            }
-           List<KD_GetvehicleInfo> result = new List<KD_GetvehicleInfo>();
            DbHelper oDbHelper = new DbHelper();
            DbCommand commond = null;
        
@@ -1142,7 +1126,6 @@ namespace MoveBus
                 pageIndex = 1;
             }
             DbHelper oDbHelper = new DbHelper();
-            StringBuilder sb = new StringBuilder();
 
              if (String.IsNullOrEmpty(StarTime))
              {
@@ -1157,7 +1140,6 @@ namespace MoveBus
             {
 
                 DbCommand commond = null;
-                result = new List<KD_GetTonJiDetailAlarmInfo>();
                 commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiDetailAlarmInfo_New");
                 oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
                 oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
@@ -1168,7 +1150,6 @@ namespace MoveBus
             {
 
                 DbCommand commond = null;
-                result = new List<KD_GetTonJiDetailAlarmInfo>();
                 commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetTonJiDetailAlarmInfo_Admin");
                 oDbHelper.AddInParameter(commond, "StarTime", DbType.DateTime, Convert.ToDateTime(StarTime));
                 oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
@@ -1237,7 +1218,6 @@ namespace MoveBus
             oDbHelper.AddInParameter(commond, "EndTime", DbType.DateTime, Convert.ToDateTime(EndTime));
             oDbHelper.AddInParameter(commond, "UserId", DbType.Int32, UserID);
 
-            oDbHelper.ExecuteDataTable(commond);
             result = JsonConvert.DeserializeObject<List<KD_GetTonJiDetailInfo>>(JsonConvert.SerializeObject(oDbHelper.ExecuteDataTable(commond))).OrderBy(o => o.companyid).Skip(pageSize * (pageIndex - 1)).Take(pageSize).ToList();
            
 
@@ -2029,7 +2009,6 @@ namespace MoveBus
         {
             DbHelper oDbHelper = new DbHelper();
 
-            StringBuilder sb = new StringBuilder();
             DbCommand commond = oDbHelper.GetSqlStringCommond("select * from TpVehSet where IpAddress=@IpAddress");
             oDbHelper.AddInParameter(commond, "@IpAddress", DbType.String, Server.UrlDecode(IpAddress) + "");
             DataTable dt = oDbHelper.ExecuteDataTable(commond);
@@ -2045,7 +2024,6 @@ namespace MoveBus
         public int HDAlarmData(string VehId, string Time, string alarmhdtype, string alarmhdremark)
         {
             DbHelper oDbHelper = new DbHelper();
-            StringBuilder sb = new StringBuilder();
             int result;
             DbCommand commond = oDbHelper.GetSqlStringCommond("Update AlarmReportTable set alarmhdtype=@alarmhdtype,alarmhdremark=@alarmhdremark  where VehId=@VehId and Time=@Time");
             oDbHelper.AddInParameter(commond, "@alarmhdtype", DbType.String, Server.UrlDecode(alarmhdtype) + "");
@@ -2062,7 +2040,6 @@ namespace MoveBus
         public int CJAlarmData(string VehId, string Time, string DisposeAlarmName, string DisposeAlarmTime, string alarmcl, string alarmclmsg, string alarmclstatus)
         {
             DbHelper oDbHelper = new DbHelper();
-            StringBuilder sb = new StringBuilder();
             int result;
             DbCommand commond = oDbHelper.GetSqlStringCommond("Update AlarmReportTable set DisposeAlarmName=@DisposeAlarmName,DisposeAlarmTime=@DisposeAlarmTime,alarmcl=@alarmcl,alarmclmsg=@alarmclmsg,alarmclstatus=@alarmclstatus  where VehId=@VehId and Time=@Time");
             oDbHelper.AddInParameter(commond, "@DisposeAlarmName", DbType.String, Server.UrlDecode(DisposeAlarmName) + "");
@@ -2223,7 +2200,6 @@ namespace MoveBus
             {
                 UserID = 0;
             }
-            List<KD_GetAlarmRecordInfo> result = new List<KD_GetAlarmRecordInfo>();
             DbHelper oDbHelper = new DbHelper();
             DbCommand commond = null;
             commond = oDbHelper.GetStoredProcedureCommond("KD_Procdure_GetAlarmRecordInfoIsNotAlarm");
@@ -2381,7 +2357,6 @@ namespace MoveBus
             {
                 UserID = 0;
             }
-            List<UserLog> result = new List<UserLog>();
 
             DbHelper oDbHelper = new DbHelper();
             DbCommand commond = null;
