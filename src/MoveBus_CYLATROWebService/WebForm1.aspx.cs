@@ -34,13 +34,13 @@ namespace MoveBus
                 foreach (var fil in oldFils)
                 {
                     var str = fil.Substring(Server.MapPath("~/Folder/" + FileName).Length);
-                    int dd;
-                    if (!int.TryParse(str.Split('.')[0], out dd)) continue;
+                    int VerInt;
+                    if (!int.TryParse(str.Split('.')[0], out VerInt)) continue;
                     if (System.IO.File.Exists(fil))
                     {
                         System.IO.File.Delete(fil);
                     }
-                    i = dd + 1;
+                    i = VerInt + 1;
                 }
                 var curScriptPath = FileName + (i) + FileSuffix;
                 upload = upload + curScriptPath;

@@ -2227,10 +2227,10 @@ namespace MoveBus
             string ANDROID_SYSTEM_NAME_DOWN_URL = System.Configuration.ConfigurationManager.AppSettings["AndroidSystemDownUrl"].Replace("[ipaddress]", HttpContext.Current.Request.Url.Host);
             string[] files = System.IO.Directory.GetFiles(Server.MapPath("~/Folder/"), ANDROID_SYSTEM_NAME + "*");
             string DowurlList = null;
-            foreach (string files1 in files)
+            foreach (string file in files)
             {
                 int VerInt;
-                if (!int.TryParse(files1.Substring(Server.MapPath("~/Folder/" + ANDROID_SYSTEM_NAME).Length).Split('.')[0], out VerInt)) continue;
+                if (!int.TryParse(file.Substring(Server.MapPath("~/Folder/" + ANDROID_SYSTEM_NAME).Length).Split('.')[0], out VerInt)) continue;
                 if (VerInt > version)
                 {
                     string Dowurl = ANDROID_SYSTEM_NAME_DOWN_URL + ANDROID_SYSTEM_NAME + VerInt + ANDROID_SYSTEM_NAME_SUFFIX;
