@@ -1821,7 +1821,7 @@ namespace MoveBus
                 DbHelper dbHelper = new DbHelper();
                 StringBuilder sbSql = new StringBuilder("");
                 int modelOrderId = model.Id.HasValue ? model.Id.Value : -1;
-                long seNumber = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / 10000000L;
+                long seNumber = (DateTime.Now.ToUniversalTime().Ticks - 621355968000000000L) / TimeSpan.TicksPerSecond;
                 if (Convert.ToInt32(dbHelper.ExecuteScalar("select count(*) from [dbo].repair where id=" + modelOrderId)) < 1)
                 {
                     sbSql.Append(" INSERT INTO [dbo].[repair]");
